@@ -45,6 +45,8 @@ namespace IPortView
 
                 this.JsonResponse = streamReader.ReadToEnd();
                 this.HttpStatus = response.StatusCode.ToString();
+                // Frees the connection for the next request.
+                response.Close();
                 // Called only after the whole body has been read, so JsonResponse is set when
                 // subclasses parse it.
                 this.HandleResponse();
