@@ -148,11 +148,12 @@ namespace IPortView
         {
             notifyIcon.Visible = false; 
             // Starts a new process from the executable next to this assembly, so the menus are
-            // rebuilt in the new language.
-            string selfexe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IPortWatch.exe";
+            // rebuilt in the new language, and then ends this one.
+            string selfexe = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "IPortWatch.exe");
             ProcessStartInfo si = new ProcessStartInfo();
             si.FileName = selfexe;
             Process.Start(si);
+            Application.Exit();
         }
 
 
