@@ -38,15 +38,16 @@ namespace IPortView
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceUrl);
                 request.Method = "GET";
 
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                // Disposing the response frees the connection for the next request, also when
+                // reading fails.
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    Stream stream = response.GetResponseStream();
+                    StreamReader streamReader = new StreamReader(stream, System.Text.Encoding.UTF8);
 
-                Stream stream = response.GetResponseStream();
-                StreamReader streamReader = new StreamReader(stream, System.Text.Encoding.UTF8);
-
-                this.JsonResponse = streamReader.ReadToEnd();
-                this.HttpStatus = response.StatusCode.ToString();
-                // Frees the connection for the next request.
-                response.Close();
+                    this.JsonResponse = streamReader.ReadToEnd();
+                    this.HttpStatus = response.StatusCode.ToString();
+                }
                 // Called only after the whole body has been read, so JsonResponse is set when
                 // subclasses parse it.
                 this.HandleResponse();

@@ -33,6 +33,7 @@ namespace IPortView
         string localIp;
         string publicIp;
         Localizer localizer;
+        static Mutex mutex;
 
         public NotificationIcon()
         {
@@ -40,7 +41,7 @@ namespace IPortView
 
             // lets the worker threads that read the local and public ip
             // report their results back through the synchronization context
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             notifyIcon = new NotifyIcon();
             notificationMenu = new ContextMenu(InitializeMenu());
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NotificationIcon));;
@@ -123,7 +124,7 @@ namespace IPortView
 
             // The named mutex makes a second start show a message instead of adding another tray
             // icon.
-            using (Mutex mtx = new Mutex(true, "IPortView", out firstInstance))
+            using (mutex = new Mutex(true, "IPortView", out firstInstance))
             {
                 if (firstInstance)
                 {
@@ -152,6 +153,10 @@ namespace IPortView
             string selfexe = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "IPortWatch.exe");
             ProcessStartInfo si = new ProcessStartInfo();
             si.FileName = selfexe;
+            // Frees the single-instance mutex first, so the new process is not turned away as a
+            // second instance.
+            mutex.ReleaseMutex();
+            mutex.Close();
             Process.Start(si);
             Application.Exit();
         }
