@@ -201,9 +201,9 @@ namespace IPortView
 
         private void menuExtractLongUrlClick(object sender, EventArgs e)
         {
-            UrlLookupForm portCheckForm = new UrlLookupForm();
-            portCheckForm.Translate(localizer);
-            portCheckForm.Show();
+            UrlLookupForm urlLookupForm = new UrlLookupForm();
+            urlLookupForm.Translate(localizer);
+            urlLookupForm.Show();
         }
 
         private void menuShowHttpHeadersClick(object sender, EventArgs e)
