@@ -44,7 +44,6 @@ namespace IPortView
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             notifyIcon = new NotifyIcon();
             notificationMenu = new ContextMenu(InitializeMenu());
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NotificationIcon));;
             notifyIcon.Icon = GetIcon("Icon16");
 
             notifyIcon.BalloonTipTitle = localizer.Translate(Language.TEXT_BALLOONTITLE);

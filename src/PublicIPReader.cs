@@ -39,7 +39,7 @@ namespace IPortView
         public PublicIPReader(IOnAsyncTaskCompleteListener onCompleteListener)
             : base(onCompleteListener)
         {
-            this.onCompleteListener = onCompleteListener; ;
+            this.onCompleteListener = onCompleteListener;
             this.serviceUrl = "http://www.ipservice.example/servers/IPortView.php?action=ip";
             // Starts at construction, so creating the reader is enough to request the address.
             this.Execute();
