@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Net;
 using System.Windows.Forms;
 
 namespace IPortView
@@ -31,7 +32,7 @@ namespace IPortView
             portNumber = new NumericUpDown();
             portNumber.Location = new Point(12, 40);
             portNumber.Minimum = 1;
-            portNumber.Maximum = 65535;
+            portNumber.Maximum = IPEndPoint.MaxPort;
             portNumber.Value = 80;
 
             okButton = new Button();
